@@ -1,0 +1,301 @@
+using Maps.Plugins.DataTypes;
+using Maps.Plugins.Interfaces;
+using System;
+using System.Windows;
+using System.Windows.Media;
+
+namespace Rendario.Applications.Perseus.Base.Types
+{
+    /// <summary>
+    /// X and Y are the center of the rectangle, and width and height span it equally on either
+    /// side; Top is the larger Y.
+    /// </summary>
+    [Serializable]
+    public class FovRectangle : IFovRectangle
+    {
+        private Length x;
+        private Length y;
+        private Length width;
+        private Length height;
+        private Angle angle;
+        private Angle rotationAngle;
+
+        public FovRectangle() { }
+
+        public FovRectangle(IFovRectangle original)
+        {
+            // Copies through meters and radians so this instance shares no state with the source.
+            x = Length.FromMeters(original.Location.X.Value.Meters);
+            y = Length.FromMeters(original.Location.Y.Value.Meters);
+            width = Length.FromMeters(original.Width.Meters);
+            height = Length.FromMeters(original.Height.Meters);
+            angle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(original.Angle.Radians);
+            rotationAngle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(original.RotationAngle.Radians);
+        }
+
+        public FovRectangle(Length x, Length y, Length width, Length height) : this(x, y, width, height, Rendario.Applications.Perseus.Base.Types.Angle.Empty) { }
+
+
+        public FovRectangle(Length x, Length y, Length width, Length height, Angle angle, Angle? rotation = null)
+        {
+            this.width = width;
+            this.height = height;
+            this.x = x;
+            this.y = y;
+            this.angle = angle;
+            this.rotationAngle = rotation ?? Rendario.Applications.Perseus.Base.Types.Angle.Empty;
+        }
+
+        /// <summary>
+        /// Returns the axis-aligned bounding box of the points, centered on its midpoint. Points
+        /// (0,0) and (4,2) give center (2,1), width 4 and height 2. Throws on an empty array.
+        /// </summary>
+        public static FovRectangle FromPointMeters(Point[] points)
+        {
+            var minX = points[0].X;
+            var maxX = points[0].X;
+            var minY = points[0].Y;
+            var maxY = points[0].Y;
+            foreach (var p in points)
+            {
+                if (p.X < minX)
+                    minX = p.X;
+                if (p.X > maxX)
+                    maxX = p.X;
+                if (p.Y < minY)
+                    minY = p.Y;
+                if (p.Y > maxY)
+                    maxY = p.Y;
+            }
+            var w = Length.FromMeters(maxX - minX);
+            var h = Length.FromMeters(maxY - minY);
+            var x = Length.FromMeters(minX) + (w / 2);
+            var y = Length.FromMeters(minY) + (h / 2);
+
+            return new FovRectangle(x, y, w, h);
+        }
+
+        /// <summary>
+        /// Adds to the full width and height, so each edge moves out by half the given amount.
+        /// </summary>
+        public void Inflate(LengthValue width, LengthValue height)
+        {
+            this.width += Length.FromMeters(width.Meters);
+            this.height += Length.FromMeters(height.Meters);
+        }
+
+        #region IFovRectangle
+
+
+        public LengthValue Width
+        {
+            get { return new LengthValue(width.Meters); }
+            set { width = Length.FromMeters(value.Meters); }
+        }
+
+        public LengthValue Height
+        {
+            get { return new LengthValue(height.Meters); }
+            set { height = Length.FromMeters(value.Meters); }
+        }
+
+        /// <summary>
+        /// The location carries the center and angle; the rotation angle is not included.
+        /// </summary>
+        PositionValue IFovRectangle.Location { get { return new PositionValue(x.Meters, y.Meters, null, angle.Radians, null, null); } }
+
+        public LengthValue X
+        {
+            get { return new LengthValue(x.Meters); }
+            set { x = Length.FromMeters(value.Meters); }
+        }
+
+        public LengthValue Y
+        {
+            get { return new LengthValue(y.Meters); }
+            set { y = Length.FromMeters(value.Meters); }
+        }
+
+        public LengthValue Left { get { return new LengthValue(((x - width / 2)).Meters); } }
+        public LengthValue Right { get { return new LengthValue(((x + width / 2)).Meters); } }
+        public LengthValue Top { get { return new LengthValue(((y + height / 2)).Meters); } }
+        public LengthValue Bottom { get { return new LengthValue(((y - height / 2)).Meters); } }
+
+        public AngleValue Angle
+        {
+            get { return new AngleValue(angle.Radians); }
+            set { angle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(value.Radians); }
+        }
+
+        public AngleValue RotationAngle
+        {
+            get { return new AngleValue(rotationAngle.Radians); }
+            set { rotationAngle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(value.Radians); }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Compares fields with Length and Angle ==, so fields equal within epsilon make the
+        /// rectangles equal.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as FovRectangle;
+            if (other != null && other.x == x && other.y == y && other.width == width && other.height == height &&
+                other.angle == angle && other.rotationAngle == rotationAngle)
+                return true;
+            return false;
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        /// <summary>
+        /// Tests the unrotated bounds, including the edges; neither angle is applied.
+        /// </summary>
+        public bool Contains(LengthValue x, LengthValue y)
+        {
+            if (Length.FromMeters(Left.Meters) <= Length.FromMeters(x.Meters))
+                if (Length.FromMeters(Right.Meters) >= Length.FromMeters(x.Meters))
+                    if (Length.FromMeters(Top.Meters) >= Length.FromMeters(y.Meters))
+                        if (Length.FromMeters(Bottom.Meters) <= Length.FromMeters(y.Meters))
+                            return true;
+
+            return false;
+        }
+
+        #region IFovRectangle Members
+
+        bool IFovRectangle.Contains(Tuple<LengthValue, LengthValue> point)
+        {
+            return Contains(point.Item1.Meters, point.Item2.Meters);
+        }
+
+        private bool Contains(double x, double y)
+        {
+            return Contains(new LengthValue(x), new LengthValue(y));
+        }
+
+        #endregion
+
+        /// <summary>
+        /// True if any corner of the other rectangle lies inside this one, so a partial overlap
+        /// also counts. A rectangle that surrounds this one without a corner inside it returns
+        /// false.
+        /// </summary>
+        public bool Contains(FovRectangle fovRectangle)
+        {
+            return this.Contains(fovRectangle.Left, fovRectangle.Top) ||
+                   this.Contains(fovRectangle.Right, fovRectangle.Top) ||
+                   this.Contains(fovRectangle.Left, fovRectangle.Bottom) ||
+                   this.Contains(fovRectangle.Right, fovRectangle.Bottom);
+        }
+
+        public Point[] GetOriginalCorners()
+        {
+            return new Point[] {
+                new Point(Left.Meters, Top.Meters),
+                new Point(Right.Meters, Top.Meters),
+                new Point(Right.Meters, Bottom.Meters),
+                new Point(Left.Meters, Bottom.Meters)
+            };
+        }
+
+        public Point[] GetTransformedCorners()
+        {
+            var points = GetOriginalCorners();
+            return ApplyTransformationFrom(points);
+        }
+
+        public Point[] GetTransformedCornersAndCenter()
+        {
+            var points = new Point[] {
+                new Point(Left.Meters, Top.Meters),
+                new Point(Right.Meters, Top.Meters),
+                new Point(Right.Meters, Bottom.Meters),
+                new Point(Left.Meters, Bottom.Meters),
+                new Point(X.Meters, Y.Meters)
+            };
+
+            return ApplyTransformationFrom(points);
+        }
+
+        private Point[] ApplyTransformationFrom(Point[] initialPoints)
+        {
+            var m = new Matrix();
+            // First rotates by rotationAngle about the center, then by Angle about the origin, in
+            // the order appended to the matrix.
+            m.RotateAt(rotationAngle.Degrees, x.Meters, y.Meters);
+            m.RotateAt(Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(this.Angle.Radians).Degrees, 0, 0);
+            // Transforms the array in place and returns the same array.
+            m.Transform(initialPoints);
+
+            return initialPoints;
+        }
+
+        /// <summary>
+        /// A separating-axis test on the rotated corners: the rectangles overlap unless an edge of
+        /// either one has all of the other's corners on the far side.
+        /// </summary>
+        public bool IntersectsWith(FovRectangle other)
+        {
+            var thisPoints = this.GetTransformedCorners();
+            var otherPoints = other.GetTransformedCorners();
+
+            return this.AxisSeparation(thisPoints, otherPoints)
+                && this.AxisSeparation(otherPoints, thisPoints);
+        }
+
+        private bool AxisSeparation(Point[] a, Point[] b)
+        {
+            var result = true;
+            for (var i = 1; i < a.Length && result; ++i)
+            {
+                Point thirdPoint;
+                // The last edge takes its reference point from two corners back; the closing edge
+                // from the last corner to the first is not checked.
+                if (i + 1 == a.Length)
+                    thirdPoint = a[i - 2];
+                else
+                    thirdPoint = a[i + 1];
+                result &= !DoAxisSeparationTest(a[i - 1], a[i], thirdPoint, b);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// True when x3 and every point of the other shape lie on opposite sides of the line
+        /// through x1 and x2. A point exactly on the line counts as the same side as x3.
+        /// </summary>
+        private static bool DoAxisSeparationTest(Point x1, Point x2, Point x3, Point[] otherQuadPoints)
+        {
+            var dir1 = x2 - x1;
+            var dir2 = new Vector(-dir1.Y, dir1.X);
+
+            double dot3 = dir2.X * (x3.X - x1.X) +
+                              dir2.Y * (x3.Y - x1.Y);
+
+            bool sign3 = dot3 >= 0;
+
+            foreach (var point in otherQuadPoints)
+            {
+                double other = dir2.X * (point.X - x1.X) +
+                                dir2.Y * (point.Y - x1.Y);
+                bool signOther = other >= 0;
+                if (signOther == sign3)
+                    return false;
+            }
+            return true;
+        }
+
+        public static bool IsNullOrEmpty(FovRectangle fov)
+        {
+            // Width and height are compared with epsilon tolerance to zero.
+            return fov == null || (fov.width == Length.Empty && fov.height == Length.Empty);
+        }
+    }
+
+}
