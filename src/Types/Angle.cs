@@ -120,10 +120,9 @@ namespace Rendario.Applications.Perseus.Base.Types
         }
 
         /// <summary>
-        /// The unescaped dot matches any character, so only a string of digits with an optional
-        /// suffix will parse as a number later.
+        /// The number is digits with an optional decimal point, followed by an optional unit.
         /// </summary>
-        private static Regex angleRegex = new Regex(@"^(\d+.?\d*)\s*(°|rad)?$", RegexOptions.IgnoreCase);
+        private static Regex angleRegex = new Regex(@"^(\d+\.?\d*)\s*(°|rad)?$", RegexOptions.IgnoreCase);
         public static bool TryParse(string stringValue, AngleUnit defaultUnit, out Angle? parsedAngle)
         {
             // Throws on a null string.

@@ -1,5 +1,4 @@
-using Maps.Plugins.DataTypes;
-using Maps.Plugins.Interfaces;
+using Rendario.Applications.Perseus.Base.Interfaces;
 using System;
 using System.Windows;
 using System.Windows.Media;
@@ -78,7 +77,7 @@ namespace Rendario.Applications.Perseus.Base.Types
         /// <summary>
         /// Adds to the full width and height, so each edge moves out by half the given amount.
         /// </summary>
-        public void Inflate(LengthValue width, LengthValue height)
+        public void Inflate(Length width, Length height)
         {
             this.width += Length.FromMeters(width.Meters);
             this.height += Length.FromMeters(height.Meters);
@@ -87,49 +86,49 @@ namespace Rendario.Applications.Perseus.Base.Types
         #region IFovRectangle
 
 
-        public LengthValue Width
+        public Length Width
         {
-            get { return new LengthValue(width.Meters); }
+            get { return Length.FromMeters(width.Meters); }
             set { width = Length.FromMeters(value.Meters); }
         }
 
-        public LengthValue Height
+        public Length Height
         {
-            get { return new LengthValue(height.Meters); }
+            get { return Length.FromMeters(height.Meters); }
             set { height = Length.FromMeters(value.Meters); }
         }
 
         /// <summary>
         /// The location carries the center and angle; the rotation angle is not included.
         /// </summary>
-        PositionValue IFovRectangle.Location { get { return new PositionValue(x.Meters, y.Meters, null, angle.Radians, null, null); } }
+        Position IFovRectangle.Location { get { return new Position(x, y, null, angle, null, null); } }
 
-        public LengthValue X
+        public Length X
         {
-            get { return new LengthValue(x.Meters); }
+            get { return Length.FromMeters(x.Meters); }
             set { x = Length.FromMeters(value.Meters); }
         }
 
-        public LengthValue Y
+        public Length Y
         {
-            get { return new LengthValue(y.Meters); }
+            get { return Length.FromMeters(y.Meters); }
             set { y = Length.FromMeters(value.Meters); }
         }
 
-        public LengthValue Left { get { return new LengthValue(((x - width / 2)).Meters); } }
-        public LengthValue Right { get { return new LengthValue(((x + width / 2)).Meters); } }
-        public LengthValue Top { get { return new LengthValue(((y + height / 2)).Meters); } }
-        public LengthValue Bottom { get { return new LengthValue(((y - height / 2)).Meters); } }
+        public Length Left { get { return Length.FromMeters(((x - width / 2)).Meters); } }
+        public Length Right { get { return Length.FromMeters(((x + width / 2)).Meters); } }
+        public Length Top { get { return Length.FromMeters(((y + height / 2)).Meters); } }
+        public Length Bottom { get { return Length.FromMeters(((y - height / 2)).Meters); } }
 
-        public AngleValue Angle
+        public Angle Angle
         {
-            get { return new AngleValue(angle.Radians); }
+            get { return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(angle.Radians); }
             set { angle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(value.Radians); }
         }
 
-        public AngleValue RotationAngle
+        public Angle RotationAngle
         {
-            get { return new AngleValue(rotationAngle.Radians); }
+            get { return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(rotationAngle.Radians); }
             set { rotationAngle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(value.Radians); }
         }
 
@@ -156,7 +155,7 @@ namespace Rendario.Applications.Perseus.Base.Types
         /// <summary>
         /// Tests the unrotated bounds, including the edges; neither angle is applied.
         /// </summary>
-        public bool Contains(LengthValue x, LengthValue y)
+        public bool Contains(Length x, Length y)
         {
             if (Length.FromMeters(Left.Meters) <= Length.FromMeters(x.Meters))
                 if (Length.FromMeters(Right.Meters) >= Length.FromMeters(x.Meters))
@@ -169,14 +168,14 @@ namespace Rendario.Applications.Perseus.Base.Types
 
         #region IFovRectangle Members
 
-        bool IFovRectangle.Contains(Tuple<LengthValue, LengthValue> point)
+        bool IFovRectangle.Contains(Tuple<Length, Length> point)
         {
             return Contains(point.Item1.Meters, point.Item2.Meters);
         }
 
         private bool Contains(double x, double y)
         {
-            return Contains(new LengthValue(x), new LengthValue(y));
+            return Contains(Length.FromMeters(x), Length.FromMeters(y));
         }
 
         #endregion
@@ -225,7 +224,7 @@ namespace Rendario.Applications.Perseus.Base.Types
 
         private Point[] ApplyTransformationFrom(Point[] initialPoints)
         {
-            var m = new Matrix();
+            var m = Matrix.Identity;
             // First rotates by rotationAngle about the center, then by Angle about the origin, in
             // the order appended to the matrix.
             m.RotateAt(rotationAngle.Degrees, x.Meters, y.Meters);
@@ -252,16 +251,12 @@ namespace Rendario.Applications.Perseus.Base.Types
         private bool AxisSeparation(Point[] a, Point[] b)
         {
             var result = true;
-            for (var i = 1; i < a.Length && result; ++i)
+            for (var i = 1; i <= a.Length && result; ++i)
             {
-                Point thirdPoint;
-                // The last edge takes its reference point from two corners back; the closing edge
-                // from the last corner to the first is not checked.
-                if (i + 1 == a.Length)
-                    thirdPoint = a[i - 2];
-                else
-                    thirdPoint = a[i + 1];
-                result &= !DoAxisSeparationTest(a[i - 1], a[i], thirdPoint, b);
+                // Every edge is checked, the closing one from the last corner back to the first
+                // included, with the corner after it as the reference point.
+                var thirdPoint = a[(i + 1) % a.Length];
+                result &= !DoAxisSeparationTest(a[i - 1], a[i % a.Length], thirdPoint, b);
             }
             return result;
         }

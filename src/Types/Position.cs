@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.Serialization;
-using Maps.Plugins.Interfaces;
 using Perseus.Base.Types;
 
 namespace Rendario.Applications.Perseus.Base.Types

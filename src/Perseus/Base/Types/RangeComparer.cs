@@ -97,7 +97,7 @@ namespace Perseus.Base.Types {
         public static int Compare(float value, float compareToValue) {
             // The default tolerance counts float steps here, so the same 5 covers a much wider
             // absolute range than it does for doubles.
-            long dummy = 0;
+            var dummy = 0;
             return Compare(value, compareToValue, DefaultTolerance, out dummy);
         }
 
