@@ -49,6 +49,9 @@ namespace Rendario.Applications.Perseus.Base.Tests
             Assert.True(parsed.Value == Length.FromMicrometers(2));
             Assert.True(Length.TryParse("3", Length.LengthUnit.Nanometers, out parsed));
             Assert.True(parsed.Value == Length.FromNanometers(3));
+            Assert.True(Length.TryParse(Length.FromPicometers(500).ToString(), Length.LengthUnit.Meters, out parsed));
+            Assert.True(parsed.Value == Length.FromPicometers(500));
+            Assert.False(Length.TryParse("1 5", Length.LengthUnit.Meters, out parsed));
             Assert.False(Length.TryParse("five", Length.LengthUnit.Meters, out parsed));
             Assert.Null(parsed);
 

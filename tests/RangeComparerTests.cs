@@ -22,11 +22,14 @@ namespace Rendario.Applications.Perseus.Base.Tests
             Assert.Equal(0, RangeComparer.Compare(-twoStepsAbove, -1.0, 2, out difference));
             Assert.Equal(2, difference);
             Assert.Equal(-1, RangeComparer.Compare(1.0, 1.0001));
+            Assert.Equal(0, RangeComparer.Compare(-double.Epsilon, double.Epsilon));
+            Assert.Equal(-1, RangeComparer.Compare(-2.0, 2.0));
 
             int floatDifference;
             Assert.Equal(0, RangeComparer.Compare(1.0f, 1.0000005f));
             Assert.Equal(-1, RangeComparer.Compare(1.0f, 1.0001f));
             Assert.Equal(1, RangeComparer.Compare(1.0001f, 1.0f));
+            Assert.Equal(-1, RangeComparer.Compare(-2f, 2f));
             Assert.Equal(1, RangeComparer.Compare(1.0000005f, 1.0f, 3));
             Assert.Equal(0, RangeComparer.Compare(-1.0f, -1.0000005f, 4, out floatDifference));
             Assert.Equal(4, floatDifference);

@@ -138,10 +138,9 @@ namespace Rendario.Applications.Perseus.Base.Types
                     if (double.TryParse(stringParts[1], out value))
                     {
                         AngleUnit? parsedAngleUnit = null;
-                        // "rad" must match in lower case; RAD passes the regex, sets no unit, and
-                        // falls back to defaultUnit.
+                        // The unit matches in any case, as the regex does: "RAD" is radians too.
                         if (stringParts.Length > 2)
-                            if (stringParts[2] == "rad")
+                            if (stringParts[2].ToLowerInvariant() == "rad")
                                 parsedAngleUnit = AngleUnit.Radians;
                             else if (stringParts[2] == "°")
                                 parsedAngleUnit = AngleUnit.Degrees;

@@ -147,9 +147,12 @@ namespace Rendario.Applications.Perseus.Base.Types
             return false;
         }
 
+        /// <summary>
+        /// Built from the fields that Equals compares, so equal rectangles share a hash.
+        /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return x.Meters.GetHashCode() ^ y.Meters.GetHashCode() ^ width.Meters.GetHashCode() ^ height.Meters.GetHashCode();
         }
 
         /// <summary>

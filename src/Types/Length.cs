@@ -159,11 +159,11 @@ namespace Rendario.Applications.Perseus.Base.Types
             return Length.FromMeters(a.Meters / b);
         }
         /// <summary>
-        /// Divides the Length by the scalar, not the scalar by the Length: 2 / 6 m gives 3 m.
+        /// Divides the scalar by the Length's meters: 2 / 8 m gives 0.25 m.
         /// </summary>
         public static Length operator /(int a, Length b)
         {
-            return Length.FromMeters(b.Meters / a);
+            return Length.FromMeters(a / b.Meters);
         }
         public static Length operator *(Length a, double b)
         {
@@ -178,11 +178,11 @@ namespace Rendario.Applications.Perseus.Base.Types
             return Length.FromMeters(a.Meters / b);
         }
         /// <summary>
-        /// Divides the Length by the scalar, just as the int overload does.
+        /// Divides the scalar by the Length's meters, just as the int overload does.
         /// </summary>
         public static Length operator /(double a, Length b)
         {
-            return Length.FromMeters(b.Meters / a);
+            return Length.FromMeters(a / b.Meters);
         }
         public static double operator /(Length a, Length b)
         {
@@ -203,9 +203,10 @@ namespace Rendario.Applications.Perseus.Base.Types
         }
 
         /// <summary>
-        /// The dot is unescaped and "pm" is missing, so a picometer suffix fails to match.
+        /// The dot is unescaped, so the decimal separator of any culture matches; every unit that
+        /// ToString prints, "pm" included, is taken.
         /// </summary>
-        private static Regex lengthRegex = new Regex(@"^(\d+(.\d+)?)\s*(m|mm|µm|um|nm)?$", RegexOptions.IgnoreCase);
+        private static Regex lengthRegex = new Regex(@"^(\d+(.\d+)?)\s*(m|mm|µm|um|nm|pm)?$", RegexOptions.IgnoreCase);
         public static bool TryParse(string stringValue, Length.LengthUnit defaultUnit, out Length? parsedLength)
         {
             parsedLength = null;
@@ -219,9 +220,9 @@ namespace Rendario.Applications.Perseus.Base.Types
             if (lengthRegex.IsMatch(stringValue))
             {
                 var value = 0.0;
-                // Double.Parse uses the current culture and may throw where the decimal separator
-                // is not a dot.
-                if (m.Groups.Count > 1 && m.Groups[1].Success) value = Double.Parse(m.Groups[1].Value);
+                // Double.TryParse uses the current culture; a number that it does not take, such
+                // as "1 5", is refused.
+                if (m.Groups.Count > 1 && m.Groups[1].Success && !Double.TryParse(m.Groups[1].Value, out value)) return false;
 
                 var unit = defaultUnit;
                 if (m.Groups.Count > 3 && m.Groups[3].Success)
@@ -234,6 +235,7 @@ namespace Rendario.Applications.Perseus.Base.Types
                         case "um":
                         case "µm": unit = Length.LengthUnit.Micrometers; break;
                         case "nm": unit = Length.LengthUnit.Nanometers; break;
+                        case "pm": unit = Length.LengthUnit.Picometers; break;
                         default:
                             return false;
                     }

@@ -70,13 +70,14 @@ namespace Perseus.Base.Types {
             // Negative doubles have a negative bit pattern; this remaps them so the patterns rise
             // with value on both sides of zero.
             if (v1 < 0) {
-                v1 = Int32.MinValue - v1;
+                v1 = Int64.MinValue - v1;
             }
             if (v2 < 0) {
-                v2 = Int32.MinValue - v2;
+                v2 = Int64.MinValue - v2;
             }
-            // Math.Abs throws OverflowException when the subtraction yields long.MinValue.
-            difference = Math.Abs(v1 - v2);
+            // Patterns on either side of zero can lie further apart than long holds, so the
+            // distance is taken in decimal and capped at long.MaxValue.
+            difference = (long)Math.Min(Math.Abs((decimal)v1 - v2), long.MaxValue);
             // With the default tolerance of 5, two doubles five or fewer steps apart compare
             // equal.
             if (difference <= tolerance) return 0;
@@ -130,8 +131,9 @@ namespace Perseus.Base.Types {
             if (v2 < 0) {
                 v2 = Int32.MinValue - v2;
             }
-            // Math.Abs throws OverflowException when the difference is int.MinValue.
-            difference = Math.Abs(v1 - v2);
+            // Patterns on either side of zero can lie further apart than int holds, so the distance
+            // is taken in long and capped at int.MaxValue.
+            difference = (int)Math.Min(Math.Abs((long)v1 - v2), int.MaxValue);
             if (difference <= tolerance) return 0;
             if (value > compareToValue) {
                 return 1;
