@@ -23,16 +23,16 @@ namespace Rendario.Applications.Perseus.Base.Types
 
         public FovRectangle(IFovRectangle original)
         {
-            // Copies through meters and radians so this instance shares no state with the source.
-            x = Length.FromMeters(original.Location.X.Value.Meters);
-            y = Length.FromMeters(original.Location.Y.Value.Meters);
-            width = Length.FromMeters(original.Width.Meters);
-            height = Length.FromMeters(original.Height.Meters);
-            angle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(original.Angle.Radians);
-            rotationAngle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(original.RotationAngle.Radians);
+            // Length and Angle are value types, so this instance shares no state with the source.
+            x = original.Location.X.Value;
+            y = original.Location.Y.Value;
+            width = original.Width;
+            height = original.Height;
+            angle = original.Angle;
+            rotationAngle = original.RotationAngle;
         }
 
-        public FovRectangle(Length x, Length y, Length width, Length height) : this(x, y, width, height, Rendario.Applications.Perseus.Base.Types.Angle.Empty) { }
+        public FovRectangle(Length x, Length y, Length width, Length height) : this(x, y, width, height, Angle.Empty) { }
 
 
         public FovRectangle(Length x, Length y, Length width, Length height, Angle angle, Angle? rotation = null)
@@ -42,7 +42,7 @@ namespace Rendario.Applications.Perseus.Base.Types
             this.x = x;
             this.y = y;
             this.angle = angle;
-            this.rotationAngle = rotation ?? Rendario.Applications.Perseus.Base.Types.Angle.Empty;
+            this.rotationAngle = rotation ?? Angle.Empty;
         }
 
         /// <summary>
@@ -79,8 +79,8 @@ namespace Rendario.Applications.Perseus.Base.Types
         /// </summary>
         public void Inflate(Length width, Length height)
         {
-            this.width += Length.FromMeters(width.Meters);
-            this.height += Length.FromMeters(height.Meters);
+            this.width += width;
+            this.height += height;
         }
 
         #region IFovRectangle
@@ -88,14 +88,14 @@ namespace Rendario.Applications.Perseus.Base.Types
 
         public Length Width
         {
-            get { return Length.FromMeters(width.Meters); }
-            set { width = Length.FromMeters(value.Meters); }
+            get { return width; }
+            set { width = value; }
         }
 
         public Length Height
         {
-            get { return Length.FromMeters(height.Meters); }
-            set { height = Length.FromMeters(value.Meters); }
+            get { return height; }
+            set { height = value; }
         }
 
         /// <summary>
@@ -105,31 +105,31 @@ namespace Rendario.Applications.Perseus.Base.Types
 
         public Length X
         {
-            get { return Length.FromMeters(x.Meters); }
-            set { x = Length.FromMeters(value.Meters); }
+            get { return x; }
+            set { x = value; }
         }
 
         public Length Y
         {
-            get { return Length.FromMeters(y.Meters); }
-            set { y = Length.FromMeters(value.Meters); }
+            get { return y; }
+            set { y = value; }
         }
 
-        public Length Left { get { return Length.FromMeters(((x - width / 2)).Meters); } }
-        public Length Right { get { return Length.FromMeters(((x + width / 2)).Meters); } }
-        public Length Top { get { return Length.FromMeters(((y + height / 2)).Meters); } }
-        public Length Bottom { get { return Length.FromMeters(((y - height / 2)).Meters); } }
+        public Length Left { get { return x - width / 2; } }
+        public Length Right { get { return x + width / 2; } }
+        public Length Top { get { return y + height / 2; } }
+        public Length Bottom { get { return y - height / 2; } }
 
         public Angle Angle
         {
-            get { return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(angle.Radians); }
-            set { angle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(value.Radians); }
+            get { return angle; }
+            set { angle = value; }
         }
 
         public Angle RotationAngle
         {
-            get { return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(rotationAngle.Radians); }
-            set { rotationAngle = Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(value.Radians); }
+            get { return rotationAngle; }
+            set { rotationAngle = value; }
         }
 
         #endregion
@@ -160,10 +160,10 @@ namespace Rendario.Applications.Perseus.Base.Types
         /// </summary>
         public bool Contains(Length x, Length y)
         {
-            if (Length.FromMeters(Left.Meters) <= Length.FromMeters(x.Meters))
-                if (Length.FromMeters(Right.Meters) >= Length.FromMeters(x.Meters))
-                    if (Length.FromMeters(Top.Meters) >= Length.FromMeters(y.Meters))
-                        if (Length.FromMeters(Bottom.Meters) <= Length.FromMeters(y.Meters))
+            if (Left <= x)
+                if (Right >= x)
+                    if (Top >= y)
+                        if (Bottom <= y)
                             return true;
 
             return false;
@@ -231,7 +231,7 @@ namespace Rendario.Applications.Perseus.Base.Types
             // First rotates by rotationAngle about the center, then by Angle about the origin, in
             // the order appended to the matrix.
             m.RotateAt(rotationAngle.Degrees, x.Meters, y.Meters);
-            m.RotateAt(Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(this.Angle.Radians).Degrees, 0, 0);
+            m.RotateAt(angle.Degrees, 0, 0);
             // Transforms the array in place and returns the same array.
             m.Transform(initialPoints);
 
