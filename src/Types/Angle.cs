@@ -78,26 +78,26 @@ namespace Rendario.Applications.Perseus.Base.Types
 
         public static Angle operator +(Angle a, Angle b)
         {
-            return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(a.Radians + b.Radians);
+            return Angle.FromRadians(a.Radians + b.Radians);
         }
 
         public static Angle operator -(Angle a, Angle b)
         {
-            return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(a.Radians - b.Radians);
+            return Angle.FromRadians(a.Radians - b.Radians);
         }
 
         public static Angle operator -(Angle a)
         {
-            return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(-a.Radians);
+            return Angle.FromRadians(-a.Radians);
         }
 
         public static Angle operator *(Angle a, double multiplier)
         {
-            return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(a.Radians * multiplier);
+            return Angle.FromRadians(a.Radians * multiplier);
         }
         public static Angle operator /(Angle a, double denominator)
         {
-            return Rendario.Applications.Perseus.Base.Types.Angle.FromRadians(a.Radians / denominator);
+            return Angle.FromRadians(a.Radians / denominator);
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace Rendario.Applications.Perseus.Base.Types
         {
             // The loops step by whole turns: -30° becomes 330°, and 750° becomes 30°. Exactly 360°
             // stays 360°.
-            var equivalentAngle = Rendario.Applications.Perseus.Base.Types.Angle.FromDegrees(Degrees);
+            var equivalentAngle = Angle.FromDegrees(Degrees);
             while (equivalentAngle.Degrees < 0)
                 equivalentAngle += new Angle(360, AngleUnit.Degrees);
             while (equivalentAngle.Degrees > 360)

@@ -242,7 +242,7 @@ namespace Rendario.Applications.Perseus.Base.Types
                 }
 
                 // A suffix in the string overrides defaultUnit.
-                parsedLength = Length.FromMeters(new Length(value, unit).Meters);
+                parsedLength = new Length(value, unit);
                 return true;
             }
             return false;
