@@ -173,12 +173,7 @@ namespace Rendario.Applications.Perseus.Base.Types
 
         bool IFovRectangle.Contains(Tuple<Length, Length> point)
         {
-            return Contains(point.Item1.Meters, point.Item2.Meters);
-        }
-
-        private bool Contains(double x, double y)
-        {
-            return Contains(Length.FromMeters(x), Length.FromMeters(y));
+            return Contains(point.Item1, point.Item2);
         }
 
         #endregion
